@@ -393,8 +393,11 @@ namespace UnityEngine
 
 		static object Run (MonoBehaviour mb, MethodInfo method, object value)
 		{
+			ParameterInfo[] parameters = method.GetParameters ();
 			try {
-				return method.Invoke (mb, method.GetParameters ().Length == 1 ? new [] { value } : null);
+				if (parameters.Length == 1 && value is IConvertible && parameters [0].ParameterType.IsPrimitive)
+					value = Convert.ChangeType (value, parameters [0].ParameterType);
+				return method.Invoke (mb, parameters.Length == 1 ? new [] { value } : null);
 			} catch (TargetInvocationException e) {
 				Report (e.InnerException);
 				return null;
