@@ -43,6 +43,17 @@ public class SP_Manager : MonoBehaviour {
 		EnableTool (0);
 	}
 
+	IEnumerator ToolsBack()
+	{
+		yield return new WaitForSeconds (0.5f);
+		for(int a=0;a<5;a++)
+		{
+			iTween.MoveTo (tools[a],iTween.Hash("position",new Vector3(500,tools[a].transform.localPosition.y,0),"time",0.4f,"islocal",true,"easetype",iTween.EaseType.easeInOutBack));
+		}
+		yield return new WaitForSeconds (0.4f);
+		EnableTool (5);
+	}
+
 	public void EnableTool(int tool_no)
 	{
 		// Moving it last in the sibling order draws it above the other tools.
@@ -108,6 +119,28 @@ public class SP_Manager : MonoBehaviour {
 		FinishParticles.transform.localPosition = new Vector3 (0, 0, -10);
 		FinishParticles.Play ();
 		_sc.particlesEffect ();
+	}
+
+	public void ShowWellDonePopup()
+	{
+		iTween.ScaleTo (well_done, iTween.Hash ("scale", new Vector3 (1, 1, 1), "time", 0.3f, "islocal", true,"easetype",iTween.EaseType.easeOutBack));
+		_sc.PlayGoodJobSound ();
+		stars.SetActive (true);
+	}
+
+	public void DoneClick(Button butt)
+	{
+		butt.interactable = false;
+		MyUtils.SetBool (MyConstants.LEVEL_2_UNLOCK, true);
+		StartCoroutine (BackToSelection ());
+		ConsoliGSSUtills.logScreen("GP Ad Shown");
+		ConsoliGSSUtills.showAd(2);
+	}
+	IEnumerator BackToSelection()
+	{
+		Fade._Fade.FadeInFadeOut ();
+		yield return new WaitForSeconds (0.7f);
+		Application.LoadLevel ("CharacterSelection");
 	}
 
 	public void ChangeScene()

@@ -44,9 +44,13 @@ namespace UnityEngine
 		public static float Time { get { return (float)now; } }
 		public static IReadOnlyDictionary<string, object> SavedPrefs { get { return PlayerPrefs.store; } }
 
-		/// <summary>Clears every object, scene, clock, pointer, saved pref and log line.</summary>
+		/// <summary>Destroys the last run's scene (its OnDestroy handlers run), then clears every object, scene, clock,
+		/// pointer, saved pref and log line.</summary>
 		public static void Reset (int seed = 0)
 		{
+			foreach (GameObject go in objects.ToArray ())
+				if (go.transform.parent == null)
+					DestroyNow (go);
 			objects.Clear ();
 			coroutines.Clear ();
 			invokes.Clear ();
