@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The patient's heart: a beat of frames loaded from Resources as heart_loc + frame, and the fresh heart
-/// (freshHeart_loc) that takes its place.
+/// (freshHeart_loc) that takes its place. It beats from the start until the vein cuts stop it.
 /// </summary>
 public class Heart_Animation : MonoBehaviour {
 
@@ -14,6 +14,10 @@ public class Heart_Animation : MonoBehaviour {
 
 	void Awake () {
 		heart_img = gameObject.GetComponent <Image> ();
+	}
+
+	void Start () {
+		StartHeartBeat ();
 	}
 
 	public void StartHeartBeat () {
@@ -36,11 +40,11 @@ public class Heart_Animation : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The repaired heart back in the chest after a popup: fresh and still until it is restarted.
+	/// The repaired heart back in the chest after a popup: fresh and beating.
 	/// </summary>
 	public void ReplaceFreshHeart () {
-		StopHeartBeat ();
 		ChangeToFreshHeart ();
+		StartHeartBeat ();
 	}
 
 	void HeartBeat () {

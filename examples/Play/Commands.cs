@@ -10,7 +10,7 @@ namespace Play
 	public static class Commands
 	{
 		public const string Help =
-			"wait S | click OBJ | drag OBJ TARGET [S] | stroke OBJ TARGET [LENGTH] [FRAMES] | key K | show OBJ | tree [OBJ]\n" +
+			"wait S | click OBJ | drag OBJ TARGET [S] | stroke OBJ TARGET [LENGTH] [FRAMES] [STEPS] | key K | show OBJ | tree [OBJ]\n" +
 			"load SCENE [LEVEL] [CHARACTER] | prefs | help | quit";
 
 		/// <summary>Runs one command line; false when the line asks to quit.</summary>
@@ -24,7 +24,7 @@ namespace Play
 				case "wait": EngineHost.Run (Number (w, 1, 1)); break;
 				case "click": Click (Find (w [1])); break;
 				case "drag": Drag (Find (w [1]), Find (w [2]).transform.position, Number (w, 3, 0.5f)); break;
-				case "stroke": Stroke (Find (w [1]), Find (w [2]).transform.position, Number (w, 3, 200), (int)Number (w, 4, 20)); break;
+				case "stroke": Stroke (Find (w [1]), Find (w [2]).transform.position, Number (w, 3, 200), (int)Number (w, 4, 20), (int)Number (w, 5, 0)); break;
 				case "key": EngineHost.PressKey (Enum.Parse<KeyCode> (w [1])); EngineHost.Step (); break;
 				case "show": Say (Describe (Find (w [1]))); break;
 				case "tree": Tree (w.Length > 1 ? Find (w [1]) : null); break;
@@ -94,17 +94,21 @@ namespace Play
 			EngineHost.Step ();
 		}
 
-		/// <summary>A downward stroke through the point, one pointer step a frame; fewer frames make a faster stroke.</summary>
-		public static void Stroke (GameObject go, Vector3 through, float length, int frames)
+		/// <summary>A downward stroke through the point in pointer steps spread over the frames (one a frame unless more
+		/// steps are asked); fewer frames make a faster stroke, more steps than frames a touch reporting faster than frames.</summary>
+		public static void Stroke (GameObject go, Vector3 through, float length, int frames, int steps = 0)
 		{
+			if (steps <= 0)
+				steps = frames;
 			Vector3 top = through + new Vector3 (0, length / 2, 0);
 			EngineHost.SetMouse (top);
 			Fire (go, "PointerDown");
 			Fire (go, "BeginDrag");
-			for (int i = 0; i <= frames; i++) {
-				EngineHost.SetMouse (top - new Vector3 (0, length * i / frames, 0));
+			for (int i = 0; i <= steps; i++) {
+				EngineHost.SetMouse (top - new Vector3 (0, length * i / steps, 0));
 				Fire (go, "Drag");
-				EngineHost.Step ();
+				if ((i + 1) * frames / steps > i * frames / steps || i == steps)
+					EngineHost.Step ();
 			}
 			Fire (go, "EndDrag");
 			Fire (go, "PointerUp");

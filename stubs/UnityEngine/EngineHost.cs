@@ -44,9 +44,13 @@ namespace UnityEngine
 		public static float Time { get { return (float)now; } }
 		public static IReadOnlyDictionary<string, object> SavedPrefs { get { return PlayerPrefs.store; } }
 
-		/// <summary>Clears every object, scene, clock, pointer, saved pref and log line.</summary>
+		/// <summary>Destroys the last run's scene (its OnDestroy handlers run), then clears every object, scene, clock,
+		/// pointer, saved pref and log line.</summary>
 		public static void Reset (int seed = 0)
 		{
+			foreach (GameObject go in objects.ToArray ())
+				if (go.transform.parent == null)
+					DestroyNow (go);
 			objects.Clear ();
 			coroutines.Clear ();
 			invokes.Clear ();
@@ -229,9 +233,10 @@ namespace UnityEngine
 						if (c is BoxCollider2D box && box.enabledValue && !box.destroyed)
 							colliders.Add (box);
 			var overlapping = new HashSet<(BoxCollider2D, BoxCollider2D)> ();
+			Vector3[] centers = colliders.Select (c => c.center).ToArray ();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
-					if (colliders [i].gameObject != colliders [j].gameObject && colliders [i].Overlaps (colliders [j]))
+					if (!ReferenceEquals (colliders [i].owner, colliders [j].owner) && colliders [i].Overlaps (centers [i], colliders [j], centers [j]))
 						overlapping.Add ((colliders [i], colliders [j]));
 			foreach (var pair in touching.Where (p => !overlapping.Contains (p)).ToArray ())
 				Trigger (pair, "OnTriggerExit2D");

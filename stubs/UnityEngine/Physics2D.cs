@@ -10,9 +10,12 @@ namespace UnityEngine
 		public Vector2 size = new Vector2 (1, 1);
 		public Vector2 offset;
 
-		internal bool Overlaps (BoxCollider2D other)
+		internal Vector3 center { get { return transform.position + offset; } }
+
+		/// <summary>Whether the two rectangles overlap, this one centred at a and the other at b (their world centres,
+		/// worked out once a frame).</summary>
+		internal bool Overlaps (Vector3 a, BoxCollider2D other, Vector3 b)
 		{
-			Vector3 a = transform.position + offset, b = other.transform.position + other.offset;
 			return System.Math.Abs (a.x - b.x) * 2 < size.x + other.size.x && System.Math.Abs (a.y - b.y) * 2 < size.y + other.size.y;
 		}
 	}
