@@ -39,7 +39,7 @@ public class HS_ClipCollision : MonoBehaviour
 				// Untagging the tray makes the HS_Clips drag handlers ignore further input.
 				tray_clip.tag = "Untagged";
 				gameObject.transform.localPosition = Vector3.zero;
-				_manager.EnableTool (5);
+				_manager.EnableTool (14);
 				pliercoll.transform.parent = skeletonParent.transform;
 				clipcoll.transform.parent = skeletonParent.transform;
 				_manager.PlayFinishParticles (collider.transform.parent.gameObject,new Vector3 (0.0f, -120.0f, -10.0f));

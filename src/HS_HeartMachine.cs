@@ -124,6 +124,7 @@ public class HS_HeartMachine : MonoBehaviour
 				// On GP_NO 4 the popup replaces bringing back the tray.
 				if (Constans.GP_NO != 4) {
 					_tray.StartCoroutine ("BringTray", 0.2f);
+					_manager.EnableTool (16);
 				} 
 				else
 				{

@@ -58,6 +58,7 @@ public class HS_PopupManager : MonoBehaviour {
 		heartrepair_2.SetActive (false);
 		heartrepair_3.SetActive (false);
 		_tray.StartCoroutine ("BringTray", 0.2f);
+		_toolManager.EnableTool (16);
 	}
 
 

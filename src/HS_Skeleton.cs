@@ -71,10 +71,10 @@ public class HS_Skeleton : MonoBehaviour
             plier_colliders.SetActive(false);
 
 
-            // move to next tool - 5th 
+            // move to next tool - the scissor, 15th 
             _sc.PlayMetalSound(); 
             // NextTool waits 0.8 s so the unlock follows the move onto the tray.
-            StartCoroutine(NextTool(5));
+            StartCoroutine(NextTool(15));
 
         }
 

@@ -85,7 +85,7 @@ public class HS_Tongs : MonoBehaviour {
 	}
 	/// <summary>
 	/// Three seconds of squeezing start the beat; the finish effects come two seconds later and the
-	/// next tool (index 5) one second after that.
+	/// pipes turn clickable one second after that.
 	/// </summary>
 	IEnumerator MassageHeart()
 	{
@@ -98,7 +98,7 @@ public class HS_Tongs : MonoBehaviour {
 		_manager.PlayFinishParticles(TongMassgeHeartCollider.gameObject, new Vector3 (0, 0, -10));
 		TongBack ();
 		yield return new WaitForSeconds (1);
-		_manager.EnableTool (5);
+		_heartmachine.ChangePipeTags ();
 
 
 	}
