@@ -48,14 +48,7 @@ namespace UnityEngine
 		/// pointer, saved pref and log line.</summary>
 		public static void Reset (int seed = 0)
 		{
-			foreach (GameObject go in objects.ToArray ())
-				if (go.transform.parent == null)
-					DestroyNow (go);
-			objects.Clear ();
-			coroutines.Clear ();
-			invokes.Clear ();
-			destroyQueue.Clear ();
-			touching.Clear ();
+			DestroyScene ();
 			scenes.Clear ();
 			keysDown.Clear ();
 			Lines.Clear ();
@@ -141,14 +134,7 @@ namespace UnityEngine
 				return;
 			}
 			Print ("scene: " + name);
-			foreach (GameObject go in objects.ToArray ())
-				if (go.transform.parent == null)
-					DestroyNow (go);
-			objects.Clear ();
-			coroutines.Clear ();
-			invokes.Clear ();
-			destroyQueue.Clear ();
-			touching.Clear ();
+			DestroyScene ();
 			CurrentScene = name;
 			building = true;
 			try {
@@ -159,6 +145,19 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToArray ())
 				if (go.transform.parent == null && go.activeSelf)
 					Activate (go, true);
+		}
+
+		/// <summary>Destroys every object of the current scene (their OnDestroy handlers run) and what runs on them.</summary>
+		static void DestroyScene ()
+		{
+			foreach (GameObject go in objects.ToArray ())
+				if (go.transform.parent == null)
+					DestroyNow (go);
+			objects.Clear ();
+			coroutines.Clear ();
+			invokes.Clear ();
+			destroyQueue.Clear ();
+			touching.Clear ();
 		}
 
 		public static void Run (float seconds)
