@@ -29,7 +29,8 @@ namespace Game.Tests
 			return L (Times (5, i => L ("click handle", "wait 0.3")), wait);
 		}
 
-		/// <summary>A level's steps in play order; each ends once the next tool has slid in.</summary>
+		/// <summary>Levels 4 and 5's steps in play order (level 4 opens the repair popup after the pipes); each ends once
+		/// the next tool has slid in.</summary>
 		static readonly (string step, string[] commands)[] Level = {
 			("injection", L ("drag tray_injection InjectionCollider", Times (5, i => L ("click moving_injection", "wait 0.4")), "wait 1.6")),
 			("marker", L ("drag tray_marker MarkerCollider", "stroke moving_marker MarkerCollider 300 150", "wait 2")),
@@ -39,7 +40,16 @@ namespace Game.Tests
 			("membranes", Sides ("JhilriCollider", "wait 2")),
 			("lungs", Sides ("LungCollider", "wait 2")),
 			("clips", L (Times (11, i => L ("drag tray_clips clip_slot" + i + " 0.1")), "wait 1.5")),
+			("pliers", L (Times (11, i => L ("drag tray_pliers plier_point" + i + " 0.1", "wait 1.2")), "wait 1.6")),
+			("ribs", L ("drag Skeleton Handtray 0.1", "wait 1.8")),
+			("veins", L (Times (4, i => L ("drag tray_scissor vein" + i + " 0.1", "wait 1.4")), "wait 1.6")),
+			("lift", L ("drag tray_tongs TongCollider 0.2", "wait 1.1", "drag tray_tongs Handtray 0.2", "wait 2.5")),
+			("pipes", L (Times (4, i => L ("drag " + (i + 1) + " pipe_socket" + i + " 0.1", "wait 0.4")), "wait 1")),
+			("vein stitches", L (Times (4, i => L ("drag tray_sew sew_vein" + i + " 0.1", "wait 0.6")), "wait 2.3")),
+			("massage", L ("drag tray_tongs TongMassageCollider 0.2", "wait 6.5")),
+			("pipes off", L ("click 1", "click 2", "click 3", "click 4", "wait 1.5")),
 			("lungs back", Sides ("LungBack", "wait 3")),
+			("ribs back", L ("drag Skeleton SkeletonCut 0.1", "wait 1.8")),
 			("membranes back", Sides ("JhilriBack", "wait 2")),
 			("closing", Handle ("wait 1.5")),
 			("stitches", L (Times (7, i => L ("drag tray_stitchsew sew_cut" + i + " 0.1", "wait 0.6")), "wait 1.5")),
@@ -56,50 +66,19 @@ namespace Game.Tests
 				Do (s.commands);
 		}
 
-		static void Play (string step)
+		static void Play (params string[] steps)
 		{
-			Do (Level.First (s => s.step == step).commands);
+			foreach (string step in steps)
+				Do (Level.First (s => s.step == step).commands);
 		}
-
-		static HS_Tools Manager { get { return Get<HS_Tools> ("ToolManager"); } }
 
 		static HS_PopupManager Popups { get { return Get<HS_PopupManager> ("PopupManager"); } }
-
-		/// <summary>Offers tool n the way the manager does; stands in for the joins no script makes (tools 14-16).</summary>
-		static void Offer (int tool)
-		{
-			Manager.EnableTool (tool);
-			Do ("wait 0.9");
-		}
 
 		/// <summary>The slot of the tool offered last: EnableTool draws it above the others.</summary>
 		static string Offered ()
 		{
 			Transform tray = Obj ("Tray").transform;
 			return tray.GetChild (tray.childCount - 1).name;
-		}
-
-		// The heart's part: scissor (offered by hand), tongs (tool 8), pipes, vein sewing (offered by hand).
-		static void Veins ()
-		{
-			Offer (15);
-			Do (L (Times (4, i => L ("drag tray_scissor vein" + i + " 0.1", "wait 1.4")), "wait 1.6"));
-		}
-
-		static void Lift ()
-		{
-			Do ("drag tray_tongs TongCollider 0.2", "wait 1.1", "drag tray_tongs Handtray 0.2", "wait 2.5");
-		}
-
-		static void Pipes ()
-		{
-			Do (L (Times (4, i => L ("drag " + (i + 1) + " pipe_socket" + i + " 0.1", "wait 0.4")), "wait 1"));
-		}
-
-		static void VeinStitches ()
-		{
-			Offer (16);
-			Do (L (Times (4, i => L ("drag tray_sew sew_vein" + i + " 0.1", "wait 0.6")), "wait 2.3"));
 		}
 
 		static string HeartFrame ()
@@ -182,7 +161,7 @@ namespace Game.Tests
 			NoErrors ();
 		}
 
-		// Job 19 (closing: SpreaderClosesOnceTheLungsAndMembranesAreBack)
+		// Job 19 (closing: SpreaderClosesOnceTheLungsRibsAndMembranesAreBack)
 		[Fact]
 		public void SpreaderFiveHandleClicksOpenTheChestThenOfferTheJhilri ()
 		{
@@ -198,7 +177,7 @@ namespace Game.Tests
 			NoErrors ();
 		}
 
-		// Job 20 (lungs and membranes back: SpreaderClosesOnceTheLungsAndMembranesAreBack)
+		// Job 20 (lungs and membranes back: SpreaderClosesOnceTheLungsRibsAndMembranesAreBack)
 		[Fact]
 		public void JhilriTakesBothMembranesThenBothLungsOutThenTheClipsCome ()
 		{
@@ -218,7 +197,7 @@ namespace Game.Tests
 
 		// Job 21
 		[Fact]
-		public void ElevenClipsFillTheirSlotsThenToolFiveComes ()
+		public void ElevenClipsFillTheirSlotsThenThePliersCome ()
 		{
 			PlayUpTo ("clips");
 			Play ("clips");
@@ -226,42 +205,37 @@ namespace Game.Tests
 			Assert.All (Enumerable.Range (0, 11), i => Assert.True (Get<Image> ("clip_slot" + i + "_done").enabled));
 			Assert.Equal ("Untagged", Obj ("tray_clips").tag);
 			Assert.Equal ("SkeletonParent", Obj ("PlierColliders").transform.parent.name);
-			Assert.Equal ("slot_jhilri", Offered ());
+			Assert.Equal ("slot_pliers", Offered ());
+			Assert.Equal ("MoveToolTag", Obj ("tray_pliers").tag);
 			NoErrors ();
 		}
 
-		// Job 22 (no script offers the pliers: tool 14 by hand)
+		// Job 22 (the ribs back, tool 10: SpreaderClosesOnceTheLungsRibsAndMembranesAreBack)
 		[Fact]
-		public void PliersCutElevenRibsWhichGoOntoTheTrayAndLaterBack ()
+		public void PliersCutElevenRibsWhichGoOntoTheTrayThenTheScissorComes ()
 		{
-			PlayUpTo ("lungs back");
-			Offer (14);
-			Do (Times (11, i => L ("drag tray_pliers plier_point" + i + " 0.1", "wait 1.2")));
+			PlayUpTo ("pliers");
+			Play ("pliers");
 			Assert.All (Enumerable.Range (0, 11), i => Assert.True (Obj ("plier_point" + i + "_done").activeSelf));
-			Do ("wait 1.6");
 			Assert.Equal ("MoveToolTag", Obj ("Skeleton").tag);
 			Assert.Equal (new Vector3 (-800, -200, 0), Obj ("Handtray").transform.localPosition);
-			Do ("drag Skeleton Handtray 0.1", "wait 1");
+			Assert.Equal (500, Obj ("tray_pliers").transform.localPosition.x);
+			Play ("ribs");
 			Assert.Equal ("Handtray", Obj ("Skeleton").transform.parent.name);
 			Assert.False (Obj ("PlierColliders").activeSelf);
-			Assert.Equal ("slot_jhilri", Offered ());
-			Do ("wait 4.2");
+			Assert.Equal (new Vector3 (-1100, -200, 0), Obj ("Handtray").transform.localPosition);
+			Assert.Equal ("slot_scissor", Offered ());
+			Assert.Equal ("MoveToolTag", Obj ("tray_scissor").tag);
+			Do ("wait 3.2");
 			Assert.False (Obj ("Skeleton").activeSelf);
-			Play ("lungs back");
-			Assert.True (Obj ("Skeleton").activeSelf);
-			Do ("drag Skeleton SkeletonCut 0.1", "wait 1");
-			Assert.Equal ("SkeletonCut", Obj ("Skeleton").transform.parent.name);
-			Assert.True (Obj ("PlierColliders").activeSelf);
-			Assert.True (Printed ("Skeleton Back Collision"));
 			NoErrors ();
 		}
 
-		// Job 23 (the massage: VeinStitchesOfferTheTongsWhoseMassageRestartsTheHeart)
+		// Job 23
 		[Fact]
-		public void TongsLiftTheHeartOntoTheTrayAndTheMachineComes ()
+		public void TongsLiftTheHeartOntoTheTrayThenTheirMassageMakesItBeatAndFreesThePipes ()
 		{
-			PlayUpTo ("injection");
-			Veins ();
+			PlayUpTo ("lift");
 			Do ("drag tray_tongs TongCollider 0.2", "wait 1.1");
 			Assert.Equal ("tray_tongs", Obj ("Heart").transform.parent.name);
 			Assert.Equal (new Vector3 (-800, -200, 0), Obj ("Handtray").transform.localPosition);
@@ -272,38 +246,51 @@ namespace Game.Tests
 			Do ("wait 1");
 			Assert.Equal ("Handtray", Obj ("Heart").transform.parent.name);
 			Assert.Equal (new Vector3 (-1100, -200, 0), Obj ("Handtray").transform.localPosition);
-			Assert.Equal (new Vector3 (-500, 0, 0), Obj ("tray_tongs").transform.localPosition);
+			Play ("pipes", "vein stitches");
+			Assert.Equal ("slot_tongs", Offered ());
+			Assert.Equal (1, HeartFrames ());
+			Do ("drag tray_tongs TongMassageCollider 0.2", "wait 3");
+			Assert.True (Printed ("Tong Massasge Collision"));
+			Assert.True (HeartFrames () > 1);
+			Assert.True (Printed ("sound: play heartBeat"));
+			Assert.Equal ("Untagged", Obj ("1").tag);
+			Do ("wait 3");
+			Assert.All (Enumerable.Range (1, 4), n => Assert.Equal ("ClickToolTag", Obj (n.ToString ()).tag));
+			Assert.All (Enumerable.Range (1, 4), n => Assert.True (Obj (n + "/pipe_click_hint").activeSelf));
+			Assert.Equal (500, Obj ("tray_tongs").transform.localPosition.x);
 			NoErrors ();
 		}
 
-		// Job 24 (ChangePipeTags has no caller: by hand)
+		// Job 24 (pipes clicked before the massage stay)
 		[Fact]
 		public void PipesOnTheirSocketsRunTheMachineAndClickedOffOfferToolNine ()
 		{
-			PlayUpTo ("injection");
-			Veins ();
-			Lift ();
-			Pipes ();
+			PlayUpTo ("pipes");
+			Play ("pipes");
 			Assert.Equal (4, EngineHost.Lines.Count (l => l == "Pipe Collision"));
 			Assert.StartsWith ("Zoom_Gameplay/Heart/fresh_heart_", HeartFrame ());
 			Assert.True (Get<Image> ("machine_beat").enabled);
 			Assert.Equal (new Vector3 (-800, -200, 0), Obj ("Handtray").transform.localPosition);
-			Get<HS_HeartMachine> ("HeartMachine").ChangePipeTags ();
-			Do ("click 1", "click 2", "click 3", "click 4", "wait 1");
+			Assert.Equal ("slot_sew", Offered ());
+			Do ("click 1", "wait 0.5");
+			Assert.Equal (0, Get<HS_Pipes> ("Pipes").pipe_no);
+			Assert.Equal ("pipe_socket0", Obj ("1").transform.parent.name);
+			Play ("vein stitches", "massage", "pipes off");
 			Assert.Equal (4, Get<HS_Pipes> ("Pipes").pipe_no);
 			Assert.Equal ("HeartMachine", Obj ("4").transform.parent.name);
 			Assert.Equal (new Vector3 (1100, 100, 0), Obj ("HeartMachine").transform.localPosition);
 			Assert.Equal ("slot_jhilri", Offered ());
+			Assert.Equal ("MoveToolTag", Obj ("tray_jhilri").tag);
 			NoErrors ();
 		}
 
-		// Job 25 (no script offers the scissor: tool 15 by hand)
+		// Job 25
 		[Fact]
 		public void ScissorCutsFourVeinsStopsTheHeartThenOffersTheTongs ()
 		{
-			PlayUpTo ("injection");
+			PlayUpTo ("veins");
 			Assert.True (HeartFrames () > 1);
-			Veins ();
+			Play ("veins");
 			Assert.All (Enumerable.Range (0, 4), i => Assert.True (Get<Image> ("vein" + i + "_done").enabled));
 			Assert.Equal ("Heart", Obj ("ScissorVeins").transform.parent.name);
 			Assert.Equal (1, HeartFrames ());
@@ -313,26 +300,18 @@ namespace Game.Tests
 			NoErrors ();
 		}
 
-		// Jobs 26 and 23 (no script offers the vein needle: tool 16 by hand; the wound stitches: SpreaderCloses...)
+		// Job 26 (the seven wound stitches, tool 12: SpreaderClosesOnceTheLungsRibsAndMembranesAreBack)
 		[Fact]
-		public void VeinStitchesOfferTheTongsWhoseMassageRestartsTheHeart ()
+		public void FourVeinStitchesSewTheFreshHeartThenOfferTheTongs ()
 		{
-			PlayUpTo ("injection");
-			Veins ();
-			Lift ();
-			Pipes ();
-			VeinStitches ();
+			PlayUpTo ("vein stitches");
+			Play ("vein stitches");
 			Assert.All (Enumerable.Range (0, 4), i => Assert.True (Obj ("sew_vein" + i + "_done").activeSelf));
 			Assert.Equal ("Heart", Obj ("SewVeins").transform.parent.name);
 			Assert.Equal (1, Get<HS_Sew> ("tray_stitchsew").turn);
+			Assert.Equal (500, Obj ("tray_sew").transform.localPosition.x);
 			Assert.Equal ("slot_tongs", Offered ());
-			Assert.Equal (1, HeartFrames ());
-			Do ("drag tray_tongs TongMassageCollider 0.2", "wait 3");
-			Assert.True (Printed ("Tong Massasge Collision"));
-			Assert.True (HeartFrames () > 1);
-			Assert.True (Printed ("sound: play heartBeat"));
-			Do ("wait 3");
-			Assert.Equal ("slot_jhilri", Offered ());
+			Assert.Equal ("MoveToolTag", Obj ("tray_tongs").tag);
 			NoErrors ();
 		}
 
@@ -474,13 +453,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void SpreaderClosesOnceTheLungsAndMembranesAreBackThenTheWoundIsStitched ()
+		public void SpreaderClosesOnceTheLungsRibsAndMembranesAreBackThenTheWoundIsStitched ()
 		{
 			PlayUpTo ("lungs back");
 			Play ("lungs back");
-			Assert.True (Printed ("Skeleton Back Collision"));
 			Assert.True (Obj ("JhilriBacks").activeSelf);
-			Assert.Equal ("slot_jhilri", Offered ());
+			Assert.Equal ("MoveToolTag", Obj ("Skeleton").tag);
+			Assert.Equal (new Vector3 (-800, -200, 0), Obj ("Handtray").transform.localPosition);
+			Assert.Equal ("Untagged", Obj ("tray_jhilri").tag);
+			Play ("ribs back");
+			Assert.True (Printed ("Skeleton Back Collision"));
+			Assert.Equal ("SkeletonCut", Obj ("Skeleton").transform.parent.name);
+			Assert.True (Obj ("PlierColliders").activeSelf);
+			Assert.Equal (new Vector3 (-1100, -200, 0), Obj ("Handtray").transform.localPosition);
+			Assert.Equal ("MoveToolTag", Obj ("tray_jhilri").tag);
+			Assert.Equal (Vector3.zero, Obj ("tray_jhilri").transform.localPosition);
 			Play ("membranes back");
 			Assert.Equal ("ClickToolTag", Obj ("handle").tag);
 			Assert.True (Obj ("handle_hint").activeSelf);
@@ -560,18 +547,29 @@ namespace Game.Tests
 			Assert.Equal ("MoveToolTag", Obj ("tray_jhilri").tag);
 			Play ("lungs back");
 			Assert.True (Printed ("Bring right Lung"));
+			// The ribs were never cut here: they settle back in their place at once.
+			Assert.True (Printed ("Skeleton Back Collision"));
+			Assert.Equal ("slot_jhilri", Offered ());
 		}
 
 		[Fact]
-		public void LevelFoursLastPipeOpensTheRepairPopupInsteadOfTheTray ()
+		public void LevelFoursLastPipeOpensTheRepairPopupWhoseCloseBringsTheTrayAndTheVeinNeedle ()
 		{
-			PlayUpTo ("injection", 4);
-			Veins ();
-			Lift ();
-			Pipes ();
+			PlayUpTo ("pipes", 4);
+			Play ("pipes");
 			Do ("wait 1");
 			Assert.True (Popups.heartrepair_1.activeSelf && Popups.heartrepair_2.activeSelf && Popups.heartrepair_3.activeSelf);
 			Assert.Equal (new Vector3 (-1100, -200, 0), Obj ("Handtray").transform.localPosition);
+			Assert.Equal ("Untagged", Obj ("tray_sew").tag);
+			// HER_SubManager starts this by name at the repair's end; its play is OperationPopups' part.
+			Popups.StartCoroutine ("CloseHeartRepair");
+			Do ("wait 2");
+			Assert.False (Popups.heartrepair_1.activeSelf || Popups.heartrepair_2.activeSelf || Popups.heartrepair_3.activeSelf);
+			Assert.Equal (new Vector3 (-800, -200, 0), Obj ("Handtray").transform.localPosition);
+			Assert.Equal ("slot_sew", Offered ());
+			Play ("vein stitches");
+			Assert.Equal ("slot_tongs", Offered ());
+			NoErrors ();
 		}
 	}
 }

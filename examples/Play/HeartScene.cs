@@ -14,14 +14,14 @@ namespace Play
 		/// Tool order, from the numbers the scripts pass to HS_Tools.EnableTool; one array serves every level.
 		///   All levels: 0 injection, 1 marker, 2 knife, 3 tissue, 4 spreader (opened: 5), 5 jhilri takes the membranes
 		///   off (6), 6 jhilri takes the lungs out.
-		///   Levels 2/3: the level's popup, whose close gives 5: jhilri, lungs back (the ribs come back: 10), 10 jhilri,
-		///   membranes back (spreader handle, closed: 11), 11 wound needle (12), 12 medicine (13), 13 bandage (well done).
-		///   Levels 4/5: 7 clips, then 5 - which must be the jhilri (5 and 6 both give it above), so the level goes on
-		///   as 2/3 do from the lungs back. The heart's part the scripts mean here gets no call a player can reach:
-		///   nothing offers the pliers (meant after the clips' 5), the scissor (after the ribs' 5) or the vein needle
-		///   (after the fresh heart's return); 8 tongs (after the scissor and the vein needle, lift then massage, 5);
-		///   nothing calls HS_HeartMachine.ChangePipeTags (pipes off: 9 jhilri, lungs back). Pliers, scissor and vein
-		///   needle sit at 14, 15 and 16 to be offered by hand.
+		///   Levels 2/3: the level's popup, whose close gives 5: jhilri, lungs back (the uncut ribs settle back: 10),
+		///   10 jhilri, membranes back (spreader handle, closed: 11), 11 wound needle (12), 12 medicine (13), 13 bandage
+		///   (well done).
+		///   Levels 4/5: 7 clips (14), 14 pliers: eleven cuts, ribs onto the hand tray (15), 15 scissor: four vein cuts
+		///   stop the heart (8), 8 tongs lift the heart onto the tray, the machine comes, pipes onto their sockets, fresh
+		///   heart (level 4: the repair popup, whose close brings the tray) (16), 16 vein needle (8), 8 tongs massage the
+		///   heart, it beats, the pipes turn clickable and clicked off give 9: jhilri, lungs back, ribs dragged back (10),
+		///   and on as levels 2/3.
 		/// </summary>
 		public static void Build ()
 		{
