@@ -270,7 +270,7 @@ namespace UnityEngine
 				foreach (Component c in member.components.ToArray ())
 					if (c is MonoBehaviour mb) {
 						if (becameActive)
-							Wake (mb, false);
+							Wake (mb);
 						else {
 							if (mb.enabledValue)
 								Call (mb, "OnDisable", null, false);
@@ -280,7 +280,7 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void Wake (MonoBehaviour mb, bool added)
+		internal static void Wake (MonoBehaviour mb)
 		{
 			if (!mb.gameObject.activeInHierarchy)
 				return;
@@ -295,7 +295,7 @@ namespace UnityEngine
 		internal static void Toggle (MonoBehaviour mb, bool enabled)
 		{
 			if (enabled)
-				Wake (mb, false);
+				Wake (mb);
 			else
 				Call (mb, "OnDisable", null, false);
 		}

@@ -152,7 +152,7 @@ namespace UnityEngine
 		{
 			var c = (T)AddComponentQuietly (typeof(T));
 			if (activeInHierarchy && !EngineHost.building && c is MonoBehaviour mb)
-				EngineHost.Wake (mb, true);
+				EngineHost.Wake (mb);
 			return c;
 		}
 
