@@ -3,8 +3,8 @@ using System.Collections;
 using UnityEngine.UI;
 
 /// <summary>
-/// Full-screen cover used before scene and popup changes. Every caller waits 0.7 s after starting it, so the cover is
-/// complete by then.
+/// Full-screen cover used before scene and popup changes. The callers of FadeInFadeOut wait 0.7 s after starting it, and
+/// CharacterSelManager waits 1 s after FadeIn, so the cover is complete by then.
 /// </summary>
 public class Fade : MonoBehaviour {
 

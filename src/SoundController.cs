@@ -28,36 +28,139 @@ public class SoundController : MonoBehaviour {
 			source.Play ();
 	}
 
-	public void PlayBgMusic () { Loop (_bgMusic, bgMusic); }
-	public void StopBgMusic () { _bgMusic.Stop (); }
-	public void PlayOxygenMaskSound () { Loop (_oxygenMaskSound, oxygenMask); }
-	public void StopOxygenMaskSound () { _oxygenMaskSound.Stop (); }
-	public void PlayLaserSound () { Loop (_laserSound, laser); }
-	public void StopLaserSound () { _laserSound.Stop (); }
+	public void PlayBgMusic ()
+	{
+		Loop (_bgMusic, bgMusic);
+	}
 
-	public void PlayCottonBudrubbingSound () {
+	public void StopBgMusic ()
+	{
+		_bgMusic.Stop ();
+	}
+
+	public void PlayOxygenMaskSound ()
+	{
+		Loop (_oxygenMaskSound, oxygenMask);
+	}
+
+	public void StopOxygenMaskSound ()
+	{
+		_oxygenMaskSound.Stop ();
+	}
+
+	public void PlayLaserSound ()
+	{
+		Loop (_laserSound, laser);
+	}
+
+	public void StopLaserSound ()
+	{
+		_laserSound.Stop ();
+	}
+
+	public void PlayCottonBudrubbingSound ()
+	{
 		_cottonBudRubbingSound.clip = cottonBudRubbing;
 		_cottonBudRubbingSound.Play ();
 	}
 
-	public void PlayButtonTap () { Play (buttonTap); }
-	public void PlayCollisionSound () { Play (collision); }
-	public void PlayToolBeginSound () { Play (toolBegin); }
-	public void PlayGoodJobSound () { Play (goodJob); }
-	public void particlesEffect () { Play (particles); }
-	public void PlayAlarm () { Play (alarm); }
-	public void PlayPopupWooshSound () { Play (popupWoosh); }
-	public void PlayPopupDown () { Play (popupDown); }
-	public void PlayHeartBeat () { Play (heartBeat); }
-	public void ClickBP () { Play (clickBP); }
-	public void PlayInjectionInsertSound () { Play (injectionInsert); }
-	public void PlayJhilriSound () { Play (jhilri); }
-	public void PlayMetalSound () { Play (metal); }
-	public void PlayPlierCutSound () { Play (plierCut); }
-	public void PlayScissorCuttingSound () { Play (scissorCutting); }
-	public void PlayStitchesSound () { Play (stitches); }
-	public void PlayBandageSound () { Play (bandage); }
-	public void PlayPyodineSound () { Play (pyodine); }
-	public void PlaySpray () { Play (spray); }
-	public void PlayTweezerPick () { Play (tweezerPick); }
+	public void PlayButtonTap ()
+	{
+		Play (buttonTap);
+	}
+
+	public void PlayCollisionSound ()
+	{
+		Play (collision);
+	}
+
+	public void PlayToolBeginSound ()
+	{
+		Play (toolBegin);
+	}
+
+	public void PlayGoodJobSound ()
+	{
+		Play (goodJob);
+	}
+
+	public void particlesEffect ()
+	{
+		Play (particles);
+	}
+
+	public void PlayAlarm ()
+	{
+		Play (alarm);
+	}
+
+	public void PlayPopupWooshSound ()
+	{
+		Play (popupWoosh);
+	}
+
+	public void PlayPopupDown ()
+	{
+		Play (popupDown);
+	}
+
+	public void PlayHeartBeat ()
+	{
+		Play (heartBeat);
+	}
+
+	public void ClickBP ()
+	{
+		Play (clickBP);
+	}
+
+	public void PlayInjectionInsertSound ()
+	{
+		Play (injectionInsert);
+	}
+
+	public void PlayJhilriSound ()
+	{
+		Play (jhilri);
+	}
+
+	public void PlayMetalSound ()
+	{
+		Play (metal);
+	}
+
+	public void PlayPlierCutSound ()
+	{
+		Play (plierCut);
+	}
+
+	public void PlayScissorCuttingSound ()
+	{
+		Play (scissorCutting);
+	}
+
+	public void PlayStitchesSound ()
+	{
+		Play (stitches);
+	}
+
+	public void PlayBandageSound ()
+	{
+		Play (bandage);
+	}
+
+	public void PlayPyodineSound ()
+	{
+		Play (pyodine);
+	}
+
+	public void PlaySpray ()
+	{
+		Play (spray);
+	}
+
+	public void PlayTweezerPick ()
+	{
+		Play (tweezerPick);
+	}
 }

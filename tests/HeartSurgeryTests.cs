@@ -66,6 +66,15 @@ namespace Game.Tests
 				Do (s.commands);
 		}
 
+		/// <summary>Loads the level and opens its well-done popup, as the last bandage does.</summary>
+		static void Finished (int level)
+		{
+			Load ("5_HeartTransplant", level);
+			Do ("wait 1");
+			Get<HS_Tools> ("ToolManager").ShowWellDonePopup ();
+			Do ("wait 0.4");
+		}
+
 		static void Play (params string[] steps)
 		{
 			foreach (string step in steps)
@@ -365,8 +374,8 @@ namespace Game.Tests
 		[Fact]
 		public void GiftPopsInAndAClickStopsTheMusicAndGoesBack ()
 		{
-			Load ("5_HeartTransplant", 3);
-			Do ("wait 1", "click Done", "wait 0.6");
+			Finished (3);
+			Do ("click Done", "wait 0.6");
 			Assert.True (Obj ("Gift").activeSelf);
 			Assert.InRange (Obj ("Gift").transform.localScale.x, 1f, 1.1f);
 			Assert.True (Get<TweenScale> ("Gift").enabled);
@@ -487,14 +496,14 @@ namespace Game.Tests
 		[InlineData (4, "level_5_unlock")]
 		public void FirstFinishOfLevelsTwoToFourSavesTheNextAndShowsTheGiftLaterFinishesGoBack (int level, string saved)
 		{
-			Load ("5_HeartTransplant", level);
-			Do ("wait 1", "click Done", "wait 1");
+			Finished (level);
+			Do ("click Done", "wait 1");
 			Assert.Equal (1, EngineHost.SavedPrefs [saved]);
 			Assert.True (Obj ("Gift").activeSelf);
 			Assert.False (Obj ("Stars").activeSelf);
 			Assert.Equal ("5_HeartTransplant", EngineHost.CurrentScene);
-			Load ("5_HeartTransplant", level);
-			Do ("wait 1", "click Done", "wait 0.7");
+			Finished (level);
+			Do ("click Done", "wait 0.7");
 			Assert.Equal ("CharacterSelection", EngineHost.CurrentScene);
 			NoErrors ();
 		}

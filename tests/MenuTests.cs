@@ -14,16 +14,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void LogoStepsThroughItsFramesFromHalfASecond ()
+		public void LogoBeatsThroughFramesOneToSevenAndBackEveryOneAndAHalfSeconds ()
 		{
-			Load ("Splash");
-			Do ("wait 0.5");
+			Load ("CharacterSelection");
 			var seen = new System.Collections.Generic.List<string> ();
-			while (EngineHost.CurrentScene == "Splash") {
-				seen.Add (Get<Image> ("Logo").sprite.name);
+			while (EngineHost.Time < 2.1f) {
 				Do ("wait 0.02");
+				string frame = Get<Image> ("Logo").sprite.name;
+				if (seen.Count == 0 || seen [^1] != frame)
+					seen.Add (frame);
 			}
-			Assert.Equal (new [] { "Logo", "Logo/logo_1", "Logo/logo_2", "Logo/logo_3", "Logo/logo_4" }, seen.Distinct ());
+			int[] beat = { 1, 2, 3, 4, 5, 6, 7, 6, 5, 4, 3, 2, 1, 2 };
+			Assert.Equal (beat.Select (n => "Logo/logo_" + n).Prepend ("Logo"), seen);
 			NoErrors ();
 		}
 

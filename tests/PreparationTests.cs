@@ -163,7 +163,7 @@ namespace Game.Tests
 			foreach (string slot in new [] { "Oxygen", "Stethoscope", "Thermometer", "BloodPressure", "Injection" })
 				Assert.Equal (500f, At (slot + "Slot").x);
 			Assert.True (Enabled ("Cloth"));
-			Assert.Equal (new Vector3 (500, -250, 0), Obj ("Cloth").transform.position);
+			Assert.Equal (new Vector3 (700, 0, 0), Obj ("Cloth").transform.position);
 			NoErrors ();
 		}
 
@@ -287,14 +287,14 @@ namespace Game.Tests
 		[Fact]
 		public void DropOnTheWrongTargetReturnsTheTool ()
 		{
-			Level1 (0);
-			Do ("drag Oxygen StethCollider", "wait 0.3");
-			Assert.False (Printed ("sound: play oxygenMask"));
-			Assert.Equal (new Vector3 (500, -250, 0), Obj ("Oxygen").transform.position);
-			Assert.True (Get<Image> ("Oxygen").enabled);
-			Assert.False (Obj ("Oxygen/Held").activeSelf || Obj ("Hint0").activeSelf);
-			Assert.True (Enabled ("Oxygen"));
-			Assert.False (Enabled ("Stethoscope"));
+			Level1 (4);
+			Do ("drag Injection StethCollider 0.3", "wait 0.3");
+			Assert.Equal (new Vector3 (700, 0, 0), Obj ("Injection").transform.position);
+			Assert.True (Get<Image> ("Injection").enabled);
+			Assert.False (Obj ("Injection/Held").activeSelf || Obj ("Hint4").activeSelf);
+			Assert.True (Enabled ("Injection"));
+			Do (Injection);
+			Assert.True (Enabled ("Cloth"));
 			NoErrors ();
 		}
 

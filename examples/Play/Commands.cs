@@ -63,9 +63,24 @@ namespace Play
 			return true;
 		}
 
-		/// <summary>A tap: pointer down, click and pointer up, each where the object wires it; a button that is not interactable ignores it.</summary>
+		/// <summary>Whether the player can see, and so touch, the object: it is active and neither it nor a parent is
+		/// scaled to zero; otherwise it says so.</summary>
+		static bool Shown (GameObject go)
+		{
+			bool shown = go.activeInHierarchy;
+			for (Transform t = go.transform; t != null; t = t.parent)
+				shown &= t.localScale.x != 0 && t.localScale.y != 0;
+			if (!shown)
+				Say (go.name + " is not shown");
+			return shown;
+		}
+
+		/// <summary>A tap: pointer down, click and pointer up, each where the object wires it; an object that is not
+		/// shown, or a button that is not interactable, ignores it.</summary>
 		public static void Click (GameObject go)
 		{
+			if (!Shown (go))
+				return;
 			Button button = go.GetComponent<Button> ();
 			if (button != null && !button.interactable) {
 				Say (go.name + " is not interactable");
@@ -81,6 +96,8 @@ namespace Play
 		/// <summary>Picks the object up, carries it onto the point and holds it there, one Drag a frame, then lets go.</summary>
 		public static void Drag (GameObject go, Vector3 to, float seconds)
 		{
+			if (!Shown (go))
+				return;
 			Fire (go, "PointerDown");
 			if (!Fire (go, "BeginDrag"))
 				Say (go.name + " takes no drag");
@@ -98,6 +115,8 @@ namespace Play
 		/// steps are asked); fewer frames make a faster stroke, more steps than frames a touch reporting faster than frames.</summary>
 		public static void Stroke (GameObject go, Vector3 through, float length, int frames, int steps = 0)
 		{
+			if (!Shown (go))
+				return;
 			if (steps <= 0)
 				steps = frames;
 			Vector3 top = through + new Vector3 (0, length / 2, 0);

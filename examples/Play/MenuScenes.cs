@@ -12,15 +12,16 @@ namespace Play
 		{
 			GameObject canvas = Make ("Canvas");
 			Make ("Splash", canvas).Add<GameSplash> (s => s.videoName = "SplashMovie.mp4");
-			GameObject logo = Make ("Logo", canvas);
-			logo.Img ();
-			logo.Add<LogoAnimation> (l => l.logo_location = "Logo/logo_");
 		}
 
-		/// <summary>Five characters; character 1 is free, the others show a lock and a rewarded-video button.</summary>
+		/// <summary>The animated logo above five characters; character 1 is free, the others show a lock and a
+		/// rewarded-video button.</summary>
 		public static void CharacterSelection ()
 		{
 			GameObject canvas = Make ("Canvas");
+			GameObject logo = Make ("Logo", canvas, 0, 350);
+			logo.Img ();
+			logo.Add<LogoAnimation> (l => l.logo_location = "Logo/logo_");
 			var csm = Make ("CharacterSelManager", canvas).Add<CharacterSelManager> ();
 			csm.chars = new Button [5];
 			csm.locked = new GameObject [5];

@@ -8,7 +8,8 @@ using static Play.Layout;
 namespace Play
 {
 	/// <summary>The patient in the middle carries the tools' target colliders, 250 or more apart; the tray slots sit
-	/// lower right, each tool waiting 500 right of its slot until SP_Manager.EnableTool slides it in.</summary>
+	/// right, each tool waiting 500 right of its slot until SP_Manager.EnableTool slides it in. No way back from a
+	/// target to the tray crosses another target, so a missed drop is never caught on its way back.</summary>
 	public static class PreparationScenes
 	{
 		public static void Build (int character, bool angina)
@@ -48,7 +49,7 @@ namespace Play
 
 			var tools = new List<GameObject> ();
 			var targets = new List<GameObject> ();
-			GameObject tray = Make ("Tools", canvas, 500, -250);
+			GameObject tray = Make ("Tools", canvas, 700, 0);
 			void Tool<T> (string name, string target, float x, float y, Action<T, GameObject, GameObject> set) where T : MonoBehaviour
 			{
 				GameObject slot = Make (name + "Slot", tray);
@@ -66,13 +67,13 @@ namespace Play
 				set (script, collider, held);
 				tool.Drags (script);
 			}
-			Tool<SP_Oxygen> ("Oxygen", "OxygenCollider", 0, 250, (s, c, held) => {
+			Tool<SP_Oxygen> ("Oxygen", "OxygenCollider", 0, 300, (s, c, held) => {
 				s.oxygen_collider = c;
 				Make ("Particles", s.gameObject).Particles ();
 			});
 			Tool<SP_Steth> ("Stethoscope", "StethCollider", 0, 0, (s, c, held) => s.steth_collider = c);
-			Action therm = () => Tool<SP_Therm> ("Thermometer", "ThermCollider", -250, 150, (s, c, held) => s.ThermText = Make ("Reading", held).Label (""));
-			Action bp = () => Tool<SP_BP> ("BloodPressure", "BPCollider", -250, -150, (s, c, held) => {
+			Action therm = () => Tool<SP_Therm> ("Thermometer", "ThermCollider", -250, 200, (s, c, held) => s.ThermText = Make ("Reading", held).Label (""));
+			Action bp = () => Tool<SP_BP> ("BloodPressure", "BPCollider", -250, -200, (s, c, held) => {
 				s.bp_collider = c;
 				s.report = report;
 				machine.moving_bp = held.GetComponent<Image> ();
@@ -84,7 +85,7 @@ namespace Play
 				bp ();
 				GameObject popup = Make ("InjectionPopup", canvas, 0, 800);
 				popup.Img ();
-				Tool<SP_Injection> ("Injection", "InjectionCollider", 250, -150, (s, c, held) => {
+				Tool<SP_Injection> ("Injection", "InjectionCollider", 250, -350, (s, c, held) => {
 					s.injection_popup = popup;
 					s.piston = Make ("Piston", held, 0, -157);
 					s.piston.Img ();
@@ -94,14 +95,14 @@ namespace Play
 					held.On ("Click", s.InjectionClick);
 					Hidden (Make ("Mark", c));
 				});
-				Tool<SP_Cloth> ("Cloth", "ClothCollider", 0, -250, (s, c, held) => {
+				Tool<SP_Cloth> ("Cloth", "ClothCollider", 0, -300, (s, c, held) => {
 					s.ch_img = body;
 					Make ("Sheet", Make ("Covered", c, 0, 0, false)).Img ();
 				});
 			} else {
 				bp ();
 				therm ();
-				Tool<SP_Sugar> ("Sugar", "sugarCollider", 250, -150, (s, c, held) => {
+				Tool<SP_Sugar> ("Sugar", "sugarCollider", 250, -350, (s, c, held) => {
 					s.sugarPopup = Make ("SugarPopup", canvas, 0, 980);
 					s.sugarPopup.Img ();
 					s.blood = Hidden (Make ("Blood", s.sugarPopup, 0, 100));
