@@ -99,7 +99,7 @@ public class HB_Dropper : MonoBehaviour {
 		// same point.
 		drop.transform.localScale = Vector3.zero;
 		drop.transform.localPosition = new Vector3(-54,-74,0);
-		drop.GetComponent <UnityEngine.UI.Image>().CrossFadeAlpha (0, 1, false);
+		drop.GetComponent <UnityEngine.UI.Image>().CrossFadeAlpha (1, 0, false);
 
 		// Two arteries finish the task: the tool leaves and the popup closes 0.5 seconds later;
 		// otherwise the dropper can be dragged again.

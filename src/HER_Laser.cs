@@ -116,7 +116,8 @@ public class HER_Laser : MonoBehaviour
 		if(other.gameObject.tag=="_HeartFat")
 		{
 			isEnter=true;
-			StartCoroutine(LaserAnimE());
+			StopCoroutine("LaserAnimE");
+			StartCoroutine("LaserAnimE");
 			_soundController.PlayLaserSound();
 		}
 

@@ -131,7 +131,7 @@ public class HS_Bandage : MonoBehaviour {
 			iTween.MoveTo (  gameObject, iTween.Hash ("position", returnPosition,"time", 0.25,"islocal", true));
 			Invoke ("ChangeImages", 0.21f);
 			for(int a=0; a<7; a++) {
-				bandage_hints[a].SetActive(true);
+				bandage_hints[a].SetActive(false);
 			}
 		}
 	}

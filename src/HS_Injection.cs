@@ -71,8 +71,8 @@ public class HS_Injection : MonoBehaviour
 				iTween.MoveTo (piston, iTween.Hash ("position",new Vector3(0.0f,piston.transform.localPosition.y+15.0f,0.0f),"time",1.0f,"islocal", true));
 				_sc.PlayInjectionInsertSound ();
 			}
-			// Updated on every press, including those ignored or reset, so timing is always
-			// measured from the last press.
+			// Updated on every accepted press, including those that reset, so timing is always
+			// measured from the last one.
 			previousTime = currentTime;
 		}
 	}
@@ -80,6 +80,7 @@ public class HS_Injection : MonoBehaviour
 	{  
 		// Clearing clicks and blocking input for 0.3 s restarts the count from the bottom piston
 		// position.
+		moving_tool.tag = "Untagged";
 		clicks = 0;
 		iTween.MoveTo (piston, iTween.Hash ("position",new Vector3(0.0f,-127.0f,0.0f),"time",0.2f,"islocal", true,"easetype",iTween.EaseType.linear));
 		yield return new WaitForSeconds (0.3f);
@@ -127,7 +128,7 @@ public class HS_Injection : MonoBehaviour
 			iTween.MoveTo (gameObject, iTween.Hash("position",returnPosition,"time",0.25,"islocal", true));
 			// 0.21 s brings the tray image back just before the 0.25 s return tween ends.
 			Invoke ("ChangeImages", 0.21f);
-			hint.SetActive (true);
+			hint.SetActive (false);
 		}
 	}
 	void ChangeImages()

@@ -68,8 +68,7 @@ public class HS_Medicine : MonoBehaviour {
 		bottle.transform.GetChild (0).GetComponent<ParticleSystem> ().Play ();
 		yield return new WaitForSeconds (0.2f);
 		iTween.MoveTo (gameObject, iTween.Hash ("position", new Vector3 (80f, 260f, 0f), "time", 0.5f,"easeType",iTween.EaseType.linear,"islocal",true));
-		// BottleGoBack takes no parameters, so the bottle argument passed here has no effect.
-		StartCoroutine ("BottleGoBack",bottle);
+		StartCoroutine ("BottleGoBack");
 	}
 
 		 

@@ -224,6 +224,7 @@ public class HS_Strecher : MonoBehaviour
     {
         if (gameObject.tag != "Untagged")
         {
+            CancelInvoke("ChangeImages");
             gameObject.GetComponent<TweenScale>().enabled = false;
             // The hint marks where to drop the tool and is hidden again in EndDrag.
             strecher_hint.SetActive(true); 

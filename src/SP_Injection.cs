@@ -105,7 +105,7 @@ public class SP_Injection : MonoBehaviour {
 	/// </summary>
 	IEnumerator Reset()
 	{
-		gameObject.tag = "Untagged";
+		moving_tool.tag = "Untagged";
 		clicks = 0;
 		iTween.MoveTo (piston,iTween.Hash("position",new Vector3(0,-157,0),"time",0.2f,"islocal",true,"easetype",iTween.EaseType.linear));
 		iTween.ScaleTo (medicine, iTween.Hash ("scale", new Vector3 (1, 0.8f, 1), "time", 0.2f,"islocal",true,"easetype",iTween.EaseType.linear));

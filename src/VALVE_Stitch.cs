@@ -118,6 +118,7 @@ public class VALVE_Stitch : MonoBehaviour {
 	{
 
 		if (this.gameObject.tag != "Untagged") {
+			this.gameObject.transform.SetParent (bottom_tray.transform);
 			iTween.MoveTo (this.gameObject, iTween.Hash ("position", returnPosition, "time", 0.25, "islocal", true));
 	        this.gameObject.GetComponent<TweenScale>().enabled = true;
 			for (int i = 0; i < 5; i++) {

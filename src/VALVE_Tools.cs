@@ -64,8 +64,7 @@ public class VALVE_Tools : MonoBehaviour {
 	public void PlayFinishParticles(GameObject collider)
 	{
 		FinishParticles.transform.parent = collider.transform;
-		// The collider's own localPosition is reused as an offset inside that same collider.
-		FinishParticles.transform.localPosition = collider.transform.localPosition;
+		FinishParticles.transform.localPosition = new Vector3 (0, 0, -10f);
 		FinishParticles.Play ();
 
 	}

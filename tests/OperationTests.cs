@@ -47,8 +47,10 @@ namespace Game.Tests
 		{
 			Open (2);
 			Do ("click BlockedArtery", "wait 1.5");
-			Spots (1, 2, "drag Dropper Artery{0} 0.3", "click MovingDropper", "wait 1");
-			Do ("wait 3");
+			Do ("drag Dropper Artery1 0.3", "click MovingDropper", "wait 1", "drag Dropper Artery2 0.3", "click MovingDropper", "wait 0.3");
+			// The second drop falls as visibly as the first.
+			Assert.Equal (1f, Get<Image> ("Drop").drawnAlpha);
+			Do ("wait 3.7");
 			Assert.False (Obj ("HeartBlockPopup").activeSelf);
 			Assert.Equal (1, Object.FindObjectOfType<HS_Sew> ().turn);
 			Assert.StartsWith (Get<Heart_Animation> ("Heart").freshHeart_loc, Get<Image> ("Heart").sprite.name);
@@ -80,7 +82,10 @@ namespace Game.Tests
 			Do ("drag bottomTweezer tweezerCollider 0.3", "wait 0.5", "drag bottomTweezer sideTray 0.3", "wait 2",
 				"drag bottomNewPipe damagedValve 0.3", "wait 1.5");
 			Assert.False (Get<Image> ("clip1").enabled);
-			Spots (1, 5, "drag needle stitch{0} 0.3", "wait 1");
+			Do ("drag needle stitch1 0.3", "wait 1", "drag needle gauze 0.3", "wait 0.5");
+			Assert.Equal ("ToolTray", Obj ("needle").transform.parent.name);
+			Assert.Equal (Vector3.zero, Obj ("needle").transform.localPosition);
+			Spots (2, 5, "drag needle stitch{0} 0.3", "wait 1");
 			Do ("wait 1.5", "drag dropper damagedValve 0.3", "click dropper", "wait 2");
 			Assert.True (Get<Image> ("stitch5").enabled);
 			Assert.True (Obj ("ValvePopup").activeSelf);

@@ -274,8 +274,9 @@ namespace Game.Tests
 		{
 			Level1 (4);
 			Do ("drag Injection InjectionCollider 0.2", "wait 0.5", "click Injection/Held", "wait 0.4", "click Injection/Held",
-				"click Injection/Held", "wait 0.3");
-			Assert.True (Printed ("sound: play alarm"));
+				"click Injection/Held", "wait 0.1", "click Injection/Held", "wait 0.3");
+			// The click during the 0.3 s reset is ignored: no second alarm, and the count starts afresh after it.
+			Assert.Equal (1, Count ("sound: play alarm"));
 			Assert.Equal (-157f, At ("Piston").y, 3);
 			Assert.Equal (0.8f, Obj ("Medicine").transform.localScale.y, 3);
 			Do (Clicks ("Injection/Held", 5));

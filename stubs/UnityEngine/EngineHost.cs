@@ -388,7 +388,8 @@ namespace UnityEngine
 		internal static object Invoke (MonoBehaviour mb, string methodName, object value, bool hasValue)
 		{
 			MethodInfo method = Find (mb.GetType (), methodName, hasValue);
-			if (method == null) {
+			// A coroutine started with an argument needs a method that takes one.
+			if (method == null || hasValue && method.GetParameters ().Length == 0) {
 				Print ("Coroutine '" + methodName + "' couldn't be started on " + mb.name + "!");
 				return null;
 			}
