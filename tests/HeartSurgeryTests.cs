@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>Jobs 15-31: the heart surgery scene "5_HeartTransplant", played with the example's commands.</summary>
+	/// <summary>The heart surgery scene "5_HeartTransplant", played with the example's commands.</summary>
 	public class HeartSurgeryTests : Playing
 	{
 		static string[] L (params object[] parts)
@@ -111,7 +111,6 @@ namespace Game.Tests
 			Assert.InRange (actual, expected - 0.01f, expected + 0.01f);
 		}
 
-		// Job 15
 		[Fact]
 		public void InjectionFiveSpacedPressesOfferTheMarkerAndStartTheTimer ()
 		{
@@ -127,7 +126,6 @@ namespace Game.Tests
 			NoErrors ();
 		}
 
-		// Job 16
 		[Fact]
 		public void MarkerStrokesFillTheLineThenOfferTheKnife ()
 		{
@@ -141,7 +139,6 @@ namespace Game.Tests
 			NoErrors ();
 		}
 
-		// Job 17
 		[Fact]
 		public void KnifeStrokesFillTheBloodAndTheCutThenOfferTheTissue ()
 		{
@@ -155,7 +152,6 @@ namespace Game.Tests
 			NoErrors ();
 		}
 
-		// Job 18
 		[Fact]
 		public void TissueWipesFadeTheBloodIntoTheTissueThenOfferTheSpreader ()
 		{
@@ -170,7 +166,7 @@ namespace Game.Tests
 			NoErrors ();
 		}
 
-		// Job 19 (closing: SpreaderClosesOnceTheLungsRibsAndMembranesAreBack)
+		// Its closing: SpreaderClosesOnceTheLungsRibsAndMembranesAreBack
 		[Fact]
 		public void SpreaderFiveHandleClicksOpenTheChestThenOfferTheJhilri ()
 		{
@@ -186,7 +182,7 @@ namespace Game.Tests
 			NoErrors ();
 		}
 
-		// Job 20 (lungs and membranes back: SpreaderClosesOnceTheLungsRibsAndMembranesAreBack)
+		// Lungs and membranes back: SpreaderClosesOnceTheLungsRibsAndMembranesAreBack
 		[Fact]
 		public void JhilriTakesBothMembranesThenBothLungsOutThenTheClipsCome ()
 		{
@@ -204,7 +200,6 @@ namespace Game.Tests
 			NoErrors ();
 		}
 
-		// Job 21
 		[Fact]
 		public void ElevenClipsFillTheirSlotsThenThePliersCome ()
 		{
@@ -219,7 +214,7 @@ namespace Game.Tests
 			NoErrors ();
 		}
 
-		// Job 22 (the ribs back, tool 10: SpreaderClosesOnceTheLungsRibsAndMembranesAreBack)
+		// The ribs back, tool 10: SpreaderClosesOnceTheLungsRibsAndMembranesAreBack
 		[Fact]
 		public void PliersCutElevenRibsWhichGoOntoTheTrayThenTheScissorComes ()
 		{
@@ -240,7 +235,6 @@ namespace Game.Tests
 			NoErrors ();
 		}
 
-		// Job 23
 		[Fact]
 		public void TongsLiftTheHeartOntoTheTrayThenTheirMassageMakesItBeatAndFreesThePipes ()
 		{
@@ -270,7 +264,7 @@ namespace Game.Tests
 			NoErrors ();
 		}
 
-		// Job 24 (pipes clicked before the massage stay)
+		// Pipes clicked before the massage stay
 		[Fact]
 		public void PipesOnTheirSocketsRunTheMachineAndClickedOffOfferToolNine ()
 		{
@@ -293,7 +287,6 @@ namespace Game.Tests
 			NoErrors ();
 		}
 
-		// Job 25
 		[Fact]
 		public void ScissorCutsFourVeinsStopsTheHeartThenOffersTheTongs ()
 		{
@@ -309,7 +302,7 @@ namespace Game.Tests
 			NoErrors ();
 		}
 
-		// Job 26 (the seven wound stitches, tool 12: SpreaderClosesOnceTheLungsRibsAndMembranesAreBack)
+		// The seven wound stitches, tool 12: SpreaderClosesOnceTheLungsRibsAndMembranesAreBack
 		[Fact]
 		public void FourVeinStitchesSewTheFreshHeartThenOfferTheTongs ()
 		{
@@ -324,7 +317,6 @@ namespace Game.Tests
 			NoErrors ();
 		}
 
-		// Job 27
 		[Fact]
 		public void MedicinePoursThenOffersTheBandageAndItsWounds ()
 		{
@@ -339,7 +331,6 @@ namespace Game.Tests
 			NoErrors ();
 		}
 
-		// Job 28
 		[Fact]
 		public void SevenBandagesShowTheWellDonePopupAndTakeTheTimerBack ()
 		{
@@ -355,7 +346,7 @@ namespace Game.Tests
 			NoErrors ();
 		}
 
-		// Job 29 and level 5's rule: the whole level, then Done goes straight back
+		// Level 5's rule: the whole level, then Done goes straight back
 		[Fact]
 		public void LevelFiveFinishedDoneGoesBackToCharacterSelection ()
 		{
@@ -370,7 +361,6 @@ namespace Game.Tests
 			NoErrors ();
 		}
 
-		// Job 30
 		[Fact]
 		public void GiftPopsInAndAClickStopsTheMusicAndGoesBack ()
 		{
@@ -390,7 +380,6 @@ namespace Game.Tests
 			NoErrors ();
 		}
 
-		// Job 31
 		[Fact]
 		public void TimerRunsOutIntoTheGameOverPanel ()
 		{

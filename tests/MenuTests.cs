@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>Jobs 2-5 and 36-38: the logo, character and level selection, the fade, and the two sample scenes.</summary>
+	/// <summary>The logo, character and level selection, the fade, and the two sample scenes.</summary>
 	public class MenuTests : Playing
 	{
 		static bool Open (string path)

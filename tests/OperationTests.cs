@@ -5,7 +5,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// The three operations that HS_PopupManager opens in "5_HeartTransplant" (jobs 32-34). Each test loads the scene at the
+	/// The three operations that HS_PopupManager opens in "5_HeartTransplant". Each test loads the scene at the
 	/// operation's level and calls OpenPopup on the scene's popup manager: by play that call comes from the surgery's own
 	/// steps (the lungs out on levels 2 and 3, as operations-walkthrough.txt plays them; the heart-lung machine's last pipe
 	/// on level 4), which are long to play to.

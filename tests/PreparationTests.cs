@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>Jobs 6-14 and 35: level 1 ("Angina_Char1") and a surgery preparation level, played tool by tool.</summary>
+	/// <summary>Level 1 ("Angina_Char1") and a surgery preparation level, played tool by tool.</summary>
 	public class PreparationTests : Playing
 	{
 		static string[] Clicks (string path, int count)
