@@ -22,7 +22,7 @@ public class HB_Artery : MonoBehaviour {
 	/// length.
 	/// </summary>
 	public void TapArtery(int index) {
-		popup = ( popups[index]);
+		popup = popups[index];
 		hints[index].SetActive(false);
 		iTween.MoveTo (  popup, iTween.Hash ("position", Vector3.zero,"time", 0.4f,"islocal", true, "easetype", iTween.EaseType.easeOutBack));
 		// EnableTool runs 0.5 seconds later, just after the 0.4 second popup slide ends.

@@ -112,24 +112,24 @@ public class HER_SubManager : MonoBehaviour {
     public void FatRemoved(){
         // The finished tool slides to local x 869 over 0.5 s. The next tool is shown at once, not
         // after the slide.
-        iTween.MoveTo(laserTool.gameObject, iTween.Hash("position", new Vector3(869f, 0f, 0f), "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.linear));
+        iTween.MoveTo(laserTool, iTween.Hash("position", new Vector3(869f, 0f, 0f), "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.linear));
         Debug.Log("FatRemovedManager");
         injectionTool.SetActive(true);
     }
     public void InjectionDone(){
         Debug.Log("InjectionDoneManager");
-        iTween.MoveTo(injectionTool.gameObject, iTween.Hash("position", new Vector3(869f, 0f, 0f), "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.linear));
+        iTween.MoveTo(injectionTool, iTween.Hash("position", new Vector3(869f, 0f, 0f), "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.linear));
         gelTubeTool.SetActive(true);
     }
     public void GelDirtRemoved(){
         Debug.Log("GelDirtRemovedManager");
-        iTween.MoveTo(gelTubeTool.gameObject, iTween.Hash("position", new Vector3(869f, 0f, 0f), "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.linear));
+        iTween.MoveTo(gelTubeTool, iTween.Hash("position", new Vector3(869f, 0f, 0f), "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.linear));
         sprayTool.SetActive(true);
     }
 
     public void SprayDirtRemoved(){
         Debug.Log("SprayDirtRemovedManager");
-        iTween.MoveTo(sprayTool.gameObject, iTween.Hash("position", new Vector3(869f, 0f, 0f), "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.linear));
+        iTween.MoveTo(sprayTool, iTween.Hash("position", new Vector3(869f, 0f, 0f), "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.linear));
         electricShock.SetActive(true);
     }
 
@@ -171,7 +171,7 @@ public class HER_SubManager : MonoBehaviour {
     }
 
     void RemovedPipe(){
-        iTween.MoveTo(electricShock.gameObject, iTween.Hash("position", new Vector3(0f, -486f, 0f), "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.linear));
+        iTween.MoveTo(electricShock, iTween.Hash("position", new Vector3(0f, -486f, 0f), "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.linear));
         Debug.Log("now remove Pipe");
         // HER_WallPipe checks this flag on pointer-down to let the pipes be pulled away.
         isGameplayDone = true;

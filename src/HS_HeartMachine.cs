@@ -78,9 +78,6 @@ public class HS_HeartMachine : MonoBehaviour
 			iTween.MoveTo (pipe, iTween.Hash ("position", new Vector3 (100.0f, -800.0f, 0.0f), "time", 0.2f, "islocal", true, "easetype", iTween.EaseType.linear));
 			pipe.transform.GetChild (0).gameObject.SetActive (false);
 
-			// Pipe names must be numeric or int.Parse throws.
-			int pipeNo=int.Parse(pipe.name);
-
 			_sc.PlayCollisionSound ();
 			// Four clicked pipes finish removal; tool 9 is enabled here and again by MachineBack.
 			if (_pipe.pipe_no == 4) 

@@ -39,9 +39,9 @@ public class ItemSpawner : MonoBehaviour {
 	IEnumerator SpawnPosition1()
 	{
 		// This needs at least two entries in items.
-		Instantiate (items[0].gameObject, new Vector3 (Random.Range (-2.5f, 2.5f), transform.position.y, transform.position.z), Quaternion.identity);
+		Instantiate (items[0], new Vector3 (Random.Range (-2.5f, 2.5f), transform.position.y, transform.position.z), Quaternion.identity);
 		yield return new WaitForSeconds (0.3f);
-		Instantiate (items[1].gameObject, new Vector3 (Random.Range (-2.5f, 2.5f), transform.position.y, transform.position.z), Quaternion.identity);
+		Instantiate (items[1], new Vector3 (Random.Range (-2.5f, 2.5f), transform.position.y, transform.position.z), Quaternion.identity);
 	}
 
 }

@@ -13,11 +13,11 @@ public class RewardPopUp : MonoBehaviour {
 	void Start () {
 		// Child order is assumed: child 1 holds the gift Animation and child 2 the reward text;
 		// reordering the hierarchy breaks both lookups.
-		reward_text = transform.gameObject.transform.GetChild(2).gameObject;
+		reward_text = transform.GetChild(2).gameObject;
 
-		gift_animation = transform.gameObject.transform.GetChild (1).GetComponent<Animation> ();
+		gift_animation = transform.GetChild (1).GetComponent<Animation> ();
 
-		Reward = transform.gameObject.transform.parent.gameObject;
+		Reward = transform.parent.gameObject;
 		_adscontroller =FindObjectOfType<AdsController>();
 		_soundController =FindObjectOfType<SoundController>();
 	}

@@ -65,7 +65,7 @@ public class SP_Manager : MonoBehaviour {
 		if (tool_no != 0) {
 			GameObject crosser;
 			if (Constans.GP_NO == 1 && tool_no == 5) {
-				crosser = tools [tool_no - 1].gameObject;
+				crosser = tools [tool_no - 1];
 			} else {
 				crosser = tools [tool_no - 1].transform.GetChild (0).gameObject;
 			}

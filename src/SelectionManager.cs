@@ -83,14 +83,14 @@ public class SelectionManager : MonoBehaviour {
 		yield return new WaitForSeconds (1f);
 		Debug.Log ("GP_04_UNLOCK :" + MyUtils.GetBool (Constans.GP_04_UNLOCK));
 		if (MyUtils.GetBool (Constans.GP_05_UNLOCK)) {
-			iTween.MoveTo (Scroller.gameObject, iTween.Hash ("position", new Vector3 (-913f, Scroller.transform.localPosition.y, 0f), "time", 0.2f,"islocal", true,"easetype", iTween.EaseType.linear));
+			iTween.MoveTo (Scroller, iTween.Hash ("position", new Vector3 (-913f, Scroller.transform.localPosition.y, 0f), "time", 0.2f,"islocal", true,"easetype", iTween.EaseType.linear));
 		} else if (MyUtils.GetBool (Constans.GP_04_UNLOCK)) {
-			iTween.MoveTo (Scroller.gameObject, iTween.Hash ("position", new Vector3 (-451f, Scroller.transform.localPosition.y, 0f), "time", 0.2f,"islocal", true,"easetype", iTween.EaseType.linear));
+			iTween.MoveTo (Scroller, iTween.Hash ("position", new Vector3 (-451f, Scroller.transform.localPosition.y, 0f), "time", 0.2f,"islocal", true,"easetype", iTween.EaseType.linear));
 		} else if (MyUtils.GetBool (Constans.GP_03_UNLOCK)) {
-			iTween.MoveTo (Scroller.gameObject, iTween.Hash ("position", new Vector3 (11f, Scroller.transform.localPosition.y, 0f), "time", 0.2f, "islocal", true,"easetype", iTween.EaseType.linear));
+			iTween.MoveTo (Scroller, iTween.Hash ("position", new Vector3 (11f, Scroller.transform.localPosition.y, 0f), "time", 0.2f, "islocal", true,"easetype", iTween.EaseType.linear));
 		}
 		else if (MyUtils.GetBool (Constans.GP_02_UNLOCK)) {
-			iTween.MoveTo (Scroller.gameObject, iTween.Hash ("position", new Vector3 (473f, Scroller.transform.localPosition.y, 0f), "time", 0.2f, "islocal", true,"easetype", iTween.EaseType.linear));
+			iTween.MoveTo (Scroller, iTween.Hash ("position", new Vector3 (473f, Scroller.transform.localPosition.y, 0f), "time", 0.2f, "islocal", true,"easetype", iTween.EaseType.linear));
 		} 
 
 	}

@@ -29,12 +29,12 @@ public class VALVE_Tools : MonoBehaviour {
 	{
 		// Moving the tool to the last sibling draws it above its siblings in the UI.
 		tools [tool_no].transform.SetAsLastSibling ();
-		tool = tools [tool_no].gameObject;
+		tool = tools [tool_no];
 		tool.tag = "Move";
 		// Indexes 0 and 5 have no previous tool to slide away. For any other index, tools[tool_no
 		// - 1] must exist.
 		if (tool_no != 0 && tool_no != 5) {
-			GameObject previousTool = tools [tool_no - 1].gameObject;
+			GameObject previousTool = tools [tool_no - 1];
 			// The 0.26 s delay lets the previous tool's own 0.25 s return tween finish before it
 			// slides out to x = 500.
 			iTween.MoveTo (previousTool, iTween.Hash ("position", new Vector3 (500, previousTool.transform.localPosition.y, 0f), "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInBack, "delay", 0.26f));

@@ -48,7 +48,7 @@ public class VALVE_Tweezer : MonoBehaviour {
 			this.gameObject.tag = "Respawn";
 			collider.GetComponent<BoxCollider2D> ().enabled = false;
 			// The tray sprite is swapped to tweezerLoc to show the tweezer holding the valve.
-			this.tray_img.GetComponent<Image> ().sprite = Resources.Load<Sprite>(tweezerLoc);
+			this.tray_img.sprite = Resources.Load<Sprite>(tweezerLoc);
 			collider.transform.parent.GetComponent<Image> ().enabled = false;
 			// Enabling the TweenPosition slides the side tray in as the drop target.
 			sideTray.GetComponent<TweenPosition> ().enabled = true;
