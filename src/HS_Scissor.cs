@@ -103,7 +103,7 @@ public class HS_Scissor : MonoBehaviour
 
     }
     // sciccor animation 
-    IEnumerator ScissorAnimation(GameObject c)
+    IEnumerator ScissorAnimation(GameObject coll)
     {
         // Waits for the 0.1 s move onto the vein before cutting starts.
         yield return new WaitForSeconds(0.5f);
@@ -133,7 +133,7 @@ public class HS_Scissor : MonoBehaviour
         tween2.style = UITweener.Style.PingPong; 
 
         // turn on the other image after scissor cuts the vein part which is middle 
-        c.transform.GetChild(0).GetComponent<Image>().enabled = true;  
+        coll.transform.GetChild(0).GetComponent<Image>().enabled = true;  
 
         // Total cut time is 0.5 + 0.4 + 0.4 = 1.3 s before the tweens are removed.
         yield return new WaitForSeconds(0.4f);
@@ -153,7 +153,7 @@ public class HS_Scissor : MonoBehaviour
         if (cut == 4)
         {
             // store the collider parent to be used in below statement 
-            sCollider_parent = c.transform.parent.gameObject; 
+            sCollider_parent = coll.transform.parent.gameObject; 
 
             // play particles for finishing 
             _manager.PlayFinishParticles(sCollider_parent, new Vector3(0f, -50f, -10f)); 
@@ -165,7 +165,7 @@ public class HS_Scissor : MonoBehaviour
             _heart.StopHeartBeat();
 
             // assigning a parent so that the collider and sample part will be child of the heart 
-            c.transform.parent.parent = heartParent.transform; 
+            coll.transform.parent.parent = heartParent.transform; 
 
             // pop will pop the heart animation 
             _manager.StartCoroutine("Pop", gameObject);  

@@ -34,15 +34,15 @@ public class NurseStory : MonoBehaviour {
 		StartCoroutine ("Nurse_Come");
 	}
 
-	float wordsPerSecond = 2;
+	float charactersPerSecond = 2;
 
 	// Update is called once per frame
 	void Update () {		
 		if(textAnimBool){
-			// Counts eight times real time, so with wordsPerSecond 2 about 16 characters show per
+			// Counts eight times real time, so with charactersPerSecond 2 about 16 characters show per
 			// second.
 			timeElapsed += Time.deltaTime * 8;
-			txtString.text = GetWords(strOfTxt, timeElapsed * wordsPerSecond);
+			txtString.text = GetCharacters(strOfTxt, timeElapsed * charactersPerSecond);
 		}
 	}
 
@@ -68,13 +68,13 @@ public class NurseStory : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Despite the name, counts characters: a count of 3.5 returns the first three characters.
+	/// A count of 3.5 returns the first three characters.
 	/// </summary>
-	string GetWords(string text, float wordCount){
-		float wordNo = wordCount;
+	string GetCharacters(string text, float characterCount){
+		float charactersLeft = characterCount;
 		for (int i = 0; i < text.Length; i++) {
-			wordNo = wordNo - 1;
-			if (wordNo <= 0) {
+			charactersLeft = charactersLeft - 1;
+			if (charactersLeft <= 0) {
 				return text.Substring (0, i);
 			} else if (i == text.Length - 1) {
 				textAnimBool = false;

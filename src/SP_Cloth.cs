@@ -33,9 +33,9 @@ public class SP_Cloth : MonoBehaviour
 				if (collider.name == "ClothCollider") {
 						gameObject.SetActive (false);
 						ch_img.enabled = false;
-						GameObject temp = collider.transform.GetChild (0).gameObject;
-						temp.SetActive (true);
-						_manager.StartCoroutine ("Pop", temp.transform.GetChild (0).gameObject);
+						GameObject covered = collider.transform.GetChild (0).gameObject;
+						covered.SetActive (true);
+						_manager.StartCoroutine ("Pop", covered.transform.GetChild (0).gameObject);
 						_sc.PlayCollisionSound ();
 						// The well-done popup opens two seconds after the cloth lands.
 						_manager.Invoke ("ShowWellDonePopup", 2f);

@@ -63,14 +63,14 @@ public class SP_Manager : MonoBehaviour {
 		// Every tool after the first slides the previous one off to x = 500. On GP_NO 1 the fifth
 		// tool moves the whole previous entry instead of its child.
 		if (tool_no != 0) {
-			GameObject crosser;
+			GameObject previousTool;
 			if (Constans.GP_NO == 1 && tool_no == 5) {
-				crosser = tools [tool_no - 1];
+				previousTool = tools [tool_no - 1];
 			} else {
-				crosser = tools [tool_no - 1].transform.GetChild (0).gameObject;
+				previousTool = tools [tool_no - 1].transform.GetChild (0).gameObject;
 			}
 			// The 0.26 s delay waits out the previous tool's 0.25 s return tween.
-			iTween.MoveTo (crosser, iTween.Hash ("position", new Vector3 (500, crosser.transform.localPosition.y, 0), "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInBack, "delay", 0.26f));
+			iTween.MoveTo (previousTool, iTween.Hash ("position", new Vector3 (500, previousTool.transform.localPosition.y, 0), "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInBack, "delay", 0.26f));
 		}
 
 
