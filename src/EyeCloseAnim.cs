@@ -5,7 +5,7 @@ using UnityEngine.UI;
 public class EyeCloseAnim : MonoBehaviour {
 
 	/// <summary>
-	/// Declared but not read by the blink code shown.
+	/// Read by nothing; the blink goes on regardless.
 	/// </summary>
 	public static bool StopAnim;
 

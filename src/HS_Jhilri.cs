@@ -236,7 +236,7 @@ public class HS_Jhilri : MonoBehaviour
     }
 
     /// <summary>
-    /// Started by name from HS_Jhilri Animation after a click. The 0.7 s wait lets the 0.5 s slide
+    /// Started by name from HS_JhilriAnimation after a click. The 0.7 s wait lets the 0.5 s slide
     /// it started finish before the tool returns to the tray.
     /// </summary>
     IEnumerator JhilriBack()

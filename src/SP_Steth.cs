@@ -73,7 +73,7 @@ public class SP_Steth : MonoBehaviour {
 			yield return new WaitForSeconds (0.5f);
 			_bar.BarBack ();
 			yield return new WaitForSeconds (0.5f);
-			// Next tool is not enabled here; StethBack does that, called by name elsewhere.
+			// Next tool is not enabled here; StethBack does that, started by name from SP_ECG.
 			_ecg.BringECG ();
 		}
 	}
