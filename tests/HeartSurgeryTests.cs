@@ -166,7 +166,7 @@ namespace Game.Tests
 			NoErrors ();
 		}
 
-		// Its closing: SpreaderClosesOnceTheLungsRibsAndMembranesAreBack
+		// The spreader's closing: SpreaderClosesOnceTheLungsRibsAndMembranesAreBack
 		[Fact]
 		public void SpreaderFiveHandleClicksOpenTheChestThenOfferTheJhilri ()
 		{
